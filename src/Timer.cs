@@ -18,11 +18,13 @@ public class Timer : MonoBehaviour {
 	void OnEnable() {
 		Dirt.onDishWashComplete 				+= Dirt_onDishWashComplete;
 		DishWashingItem.onAnimatingIn			+= DishWashingItem_onAnimatingIn;
+		DishWashingController.onGameStart		+= DishWashingController_onGameStart;
 	}
 
 	void OnDisable() {
 		Dirt.onDishWashComplete 				-= Dirt_onDishWashComplete;
 		DishWashingItem.onAnimatingIn			-= DishWashingItem_onAnimatingIn;
+		DishWashingController.onGameStart		-= DishWashingController_onGameStart;
 	}
 
 	void Dirt_onDishWashComplete () {
@@ -31,6 +33,10 @@ public class Timer : MonoBehaviour {
 
 	void DishWashingItem_onAnimatingIn () {
 		resumeTimer();
+	}
+
+	void DishWashingController_onGameStart () {
+		startTimer();
 	}
 
 	public void startTimer() {
