@@ -260,7 +260,7 @@ public static class Game {
 	/// <summary>
 	/// The first object named name in t's tree, t included.
 	/// </summary>
-	static Transform Find(Transform t, string name) {
+	public static Transform Find(Transform t, string name) {
 		if (t.gameObject.name == name) {
 			return t;
 		}
