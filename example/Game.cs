@@ -189,8 +189,9 @@ public static class Game {
 	}
 
 	static void Pick(string[] words) {
-		Transform character = Top() ? Find(Top().transform, "Character") : null;
-		Transform item = character ? Find(Top().transform, words[0].ToUpperInvariant() + " " + words[1]) : null;
+		GameObject top = Top();
+		Transform character = top ? Find(top.transform, "Character") : null;
+		Transform item = character ? Find(top.transform, words[0].ToUpperInvariant() + " " + words[1]) : null;
 		if (!item) {
 			Console.WriteLine("no dress-up item " + string.Join(" ", words) + " on the screen on top");
 			return;
@@ -202,7 +203,8 @@ public static class Game {
 	/// A drag on the dish's dirt: BeginDrag, OnDrag every frame, EndDrag.
 	/// </summary>
 	static void Scrub(float seconds) {
-		Transform dirtObject = Top() ? Find(Top().transform, "Dirt") : null;
+		GameObject top = Top();
+		Transform dirtObject = top ? Find(top.transform, "Dirt") : null;
 		if (!dirtObject) {
 			Console.WriteLine("no dirt on the screen on top");
 			return;
@@ -228,11 +230,13 @@ public static class Game {
 			screens.Add(screen.name + (screen.activeSelf ? "" : " [off]"));
 		}
 		Console.WriteLine("screens, top last: " + string.Join(", ", screens));
-		if (CanvasTop()) {
-			Print(CanvasTop().transform, "");
+		GameObject screenOnTop = CanvasTop();
+		GameObject top = Top();
+		if (screenOnTop) {
+			Print(screenOnTop.transform, "");
 		}
-		if (Top() != CanvasTop()) {
-			Print(Top().transform, "");
+		if (top != screenOnTop) {
+			Print(top.transform, "");
 		}
 	}
 
@@ -386,8 +390,8 @@ public static class Game {
 		settings.homeGO = Button("Home", screen);
 		settings.soundGO = Button("Sound", screen, typeof(Toggle));
 		GameObject[] menuButtons = { settings.settingsGO, settings.replayGO, settings.homeGO, settings.soundGO };
+		Vector3 corner = new Vector3(450, 850, 0);
 		for (int i = 0; i < menuButtons.Length; i++) {
-			Vector3 corner = new Vector3(450, 850, 0);
 			menuButtons[i].transform.localPosition = corner;
 			Tween<TweenRotation>(menuButtons[i]).to = new Vector3(0, 0, -360);
 			if (i > 0) {
