@@ -336,10 +336,11 @@ public static class Game {
 		character.forwardButton = Button("MoveForward", screen);
 		character.forwardButton.SetActive(false);
 		Slide(character.forwardButton, Vector3.zero, Vector3.zero).style = UITweener.Style.PingPong;
-		foreach (string name in new[] { "Home", "Replay", "Painting" }) {
+		foreach (string name in new[] { "Home", "Replay" }) {
 			tweens.Add(ScaleIn(Button(name, screen), 0));
 		}
-		dressUp.paintingButton = screen.transform.FindChild("Painting").gameObject;
+		dressUp.paintingButton = Button("Painting", screen);
+		dressUp.paintingButton.SetActive(false);
 		dressUp.tweenAnimations = tweens.ToArray();
 		return screen;
 	}

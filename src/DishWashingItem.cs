@@ -77,9 +77,8 @@ public class DishWashingItem : MonoBehaviour {
 		tweenPositionOut.to = to;
 
 		Vector2 from = (Vector2)tweenPositionIn.to;
-		// Scales the in-target y again, which already carries the screen ratio from
-		// AnimateInScreen.
-		from.y *=  Constants.getAdjustedScreenRatio();
+		// Leaves from the in-target height of AnimateInScreen, scaled by the screen ratio once.
+		from.y = 790.00f * Constants.getAdjustedScreenRatio();
 		tweenPositionOut.from = from;
 
 		tweenPositionOut.ResetAndPlayForward();

@@ -60,7 +60,7 @@ public class DressupScreen : MonoBehaviour
 
     private void ShowPaintingButton()
     {
-        paintingButton.SetActive(false);
+        paintingButton.SetActive(true);
     }
 
     public void OnClickPainting()

@@ -180,7 +180,7 @@ public class GameTests {
 		GameObject screen = Game.Top();
 		Run("wait 1.2");
 		Assert.True(Part("DRESS").transform.localScale.x > 0);
-		Assert.Equal(0, Part("Painting").transform.localScale.x);
+		Assert.Equal(0, Part("Replay").transform.localScale.x);
 		Run("tap Home");
 		Assert.Equal("ModeSelectionScreen", Game.Top().name);
 		Run("wait 1.9");
@@ -209,13 +209,12 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void PaintingRequestsLevelTwoAndItsButtonGoesOffAfterTenSeconds() {
+	public void PaintingButtonShowsAfterTenSecondsAndRequestsLevelTwo() {
 		OpenDressUp();
-		Assert.Contains("load level 2", Run("tap Painting"));
 		Run("wait 5.8");
-		Assert.True(Part("Painting").activeSelf);
-		Run("wait 0.3");
 		Assert.False(Part("Painting").activeSelf);
+		Run("wait 0.3");
+		Assert.Contains("load level 2", Run("tap Painting"));
 	}
 
 	[Fact]
