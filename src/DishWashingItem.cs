@@ -76,9 +76,8 @@ public class DishWashingItem : MonoBehaviour {
 		to.y = 1700f;
 		tweenPositionOut.to = to;
 
+		// Leaves from the in-target, whose y already carries the screen ratio from AnimateInScreen.
 		Vector2 from = (Vector2)tweenPositionIn.to;
-		// Leaves from the in-target height of AnimateInScreen, scaled by the screen ratio once.
-		from.y = 790.00f * Constants.getAdjustedScreenRatio();
 		tweenPositionOut.from = from;
 
 		tweenPositionOut.ResetAndPlayForward();
