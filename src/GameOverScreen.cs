@@ -28,18 +28,18 @@ public class GameOverScreen : MonoBehaviour {
 		bestScoreLabel.text = "Best Score : " + Score.getSavedBestScore();
 		// Each tween starts 0.25 s after the one before: 0.5, 0.75, 1.0 and so on.
 		float delay = 0.5f;
-		float delayCap = 0.25f;
+		float delayBetween = 0.25f;
 		foreach(TweenPosition tween in tweenAnimations) {
 			tween.delay    = delay;
 			tween.duration = 0.5f;
 			tween.PlayForward();
-			delay         += delayCap;
+			delay         += delayBetween;
 		}
 
 		// delay has already moved one step past the last tween; the extra second lets the panel
 		// settle.
 		Invoke("BlinkPlayAgain", delay + 1);
-		paintingButton.gameObject.SetActive(false);
+		paintingButton.SetActive(false);
 	}
 
 	public void BlinkPlayAgain () {
