@@ -52,12 +52,12 @@ public class DishWashingItem : MonoBehaviour {
 	public IEnumerator AnimateInScreen () {
 		yield return new WaitForSeconds(delayBetweenAnimationSwitch);
 
-		Vector2 to = (Vector2)tweenPositionIn.to;
+		Vector2 to = tweenPositionIn.to;
 		// Target height scales with the screen ratio; the start point stays at a fixed -700.
 		to.y = 790.00f * Constants.getAdjustedScreenRatio();
 		tweenPositionIn.to = to;
 
-		Vector2 from = (Vector2)tweenPositionIn.from;
+		Vector2 from = tweenPositionIn.from;
 		from.y = -700.0f;
 		tweenPositionIn.from = from;
 
@@ -72,12 +72,12 @@ public class DishWashingItem : MonoBehaviour {
 	}
 
 	public void AnimateOutScreen() {
-		Vector2 to = (Vector2)tweenPositionOut.to;
+		Vector2 to = tweenPositionOut.to;
 		to.y = 1700f;
 		tweenPositionOut.to = to;
 
 		// Leaves from the in-target, whose y already carries the screen ratio from AnimateInScreen.
-		Vector2 from = (Vector2)tweenPositionIn.to;
+		Vector2 from = tweenPositionIn.to;
 		tweenPositionOut.from = from;
 
 		tweenPositionOut.ResetAndPlayForward();
@@ -100,7 +100,7 @@ public class DishWashingItem : MonoBehaviour {
 	Constants.DishWashingItemType getRandomDishWashingItemType () {
 		// Range's int upper bound is exclusive, so index is 0 or 1; anything but 0 maps to CUP.
 		int index = Random.Range(0, Constants.TOTAL_DISH_WASHING_ITEM_TYPES);
-		return (Constants.DishWashingItemType)((index == 0) ? Constants.DishWashingItemType.PLATE : Constants.DishWashingItemType.CUP);
+		return (index == 0) ? Constants.DishWashingItemType.PLATE : Constants.DishWashingItemType.CUP;
 	}
 
 	Sprite getRandomDishWashingItemSprite () {
