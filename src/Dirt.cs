@@ -60,13 +60,11 @@ public class Dirt : MonoBehaviour {
 	}
 
 	Sprite getRandomDirtSprite() {
-		Sprite sprite   = null;
 		Sprite[] sprites = plateDirts;
 		if(itemType == Constants.DishWashingItemType.CUP)
 			sprites = cupDirts;
 		int randomIndex = Random.Range(0, sprites.Length);
-		sprite = sprites[randomIndex];
-		return sprite;
+		return sprites[randomIndex];
 	}
 
 	public void OnDrag() {

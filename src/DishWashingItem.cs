@@ -104,14 +104,12 @@ public class DishWashingItem : MonoBehaviour {
 	}
 
 	Sprite getRandomDishWashingItemSprite () {
-		Sprite sprite   = null;
 		Sprite[] sprites = plateSprites;
 		if(itemType == Constants.DishWashingItemType.CUP)
 			sprites = cupSprites;
 		int randomIndex = Random.Range(0, sprites.Length);
-		sprite = sprites[randomIndex];
 
-		return sprite;
+		return sprites[randomIndex];
 	}
 
 }

@@ -59,10 +59,8 @@ public class Timer : MonoBehaviour {
 		// Invariant culture keeps '.' as the separator so the Split below always yields two parts.
 		string time = string.Format(CultureInfo.InvariantCulture, "{0:00.00}", timeRemaining);
 		string[] t = time.Split(new char[] { '.' });
-		string m = t [0];
-		string s = t [1];
-        minuteLabel.text = m;
-		secondsLabel.text = s;
+		minuteLabel.text = t [0];
+		secondsLabel.text = t [1];
 	}
 
 	void timeScheduler() {

@@ -107,9 +107,7 @@ namespace RALSALIO
             // Resources.Load returns null when nothing is at PREFAB_FULL_PATH, and GetComponent
             // then throws.
             Dialogue prefab = Resources.Load<GameObject>(PREFAB_FULL_PATH).GetComponent<Dialogue>();
-            var gObj = Instantiate(prefab, Vector3.zero, Quaternion.identity) as Dialogue;
-
-            return gObj;
+            return Instantiate(prefab, Vector3.zero, Quaternion.identity) as Dialogue;
         }
     }
 }
